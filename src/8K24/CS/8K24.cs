@@ -144,6 +144,8 @@ namespace LANNOTRA
             this.btnExit.TabIndex = 54;
             this.btnExit.Text = "Exit";
             this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
+            this.btnSaveEvent.Click += new System.EventHandler(this.btnSaveEvent_Click);
+            this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // frmRemote8K24
             // 
@@ -363,6 +365,8 @@ namespace LANNOTRA
 		private void frmRemote8K24_Load(object sender, System.EventArgs e)
 		{
 			LoadVer();
+			SaveUILanguage();
+			LoadUILanguage();
 
 			this.Text = ID + " Firmware[" + string.Format("{0:X4}", Firmware) + "]";
 
