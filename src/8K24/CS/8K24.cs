@@ -430,7 +430,6 @@ namespace LANNOTRA
 			string ControlText = string.Empty;
 			ArrayList UIName = new ArrayList();
 			ArrayList UIMessage = new ArrayList();
-			string errMsg = string.Empty;
 			try
 			{
 				foreach (Control ctl in this.Controls)
@@ -465,7 +464,7 @@ namespace LANNOTRA
                                 { }
                                 else
 								{
-									ControlName = ctr.Name.ToString();
+									ControlName = ctr.Name;
 									ControlText = ctr.Text;
 									if (ControlText != "" && ControlText != null)
 									{
@@ -481,7 +480,7 @@ namespace LANNOTRA
 					}
 					else
 					{
-						ControlName = ctl.Name.ToString();
+						ControlName = ctl.Name;
 						ControlText = ctl.Text;
 						if (ControlText != "" && ControlText != null)
 						{
@@ -513,7 +512,6 @@ namespace LANNOTRA
 		{
 			ArrayList UIName = new ArrayList();
 			ArrayList UIMessage = new ArrayList();
-			string errMsg = string.Empty;
 			try
 			{
 				if (Document.LoadLanguage(ID, Utility.UseLanguage, ref UIName, ref UIMessage))
