@@ -267,7 +267,7 @@ namespace LANNOTRA
 			}
 
 			this.ao = new AOCtrl(gIO, this.OfflineFlag,this.multiTypeCode,this.supportAoChannelTypeCode);
-            this.tabAO.TabPages[0].Controls.Add(this.ao);
+            this.tbAO.Controls.Add(this.ao);
 			#endregion
 
 			if (gIO.ifDebug == 0)
